@@ -1,0 +1,6 @@
+public enum AudioType
+{
+    Death,
+    Amputation,
+    Scream
+}

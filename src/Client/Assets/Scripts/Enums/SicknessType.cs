@@ -1,0 +1,24 @@
+public enum SicknessType
+{
+    Cholera,
+    Smallpox,
+    ChickenPox,
+    Typhus,
+    Diptheria,
+    Paliomyelitis,
+    Tuberculosis,
+    Flu,
+    Necrosis_LL,
+    Necrosis_RL,
+    Necrosis_LH,
+    Necrosis_RH,
+    Crushed_LL,
+    Crushed_RL,
+    Crushed_LH,
+    Crushed_RH,
+    Hit,
+    Infection_LL,
+    Infection_RL,
+    Infection_LH,
+    Infection_RH
+}

@@ -1,0 +1,12 @@
+public enum SymptomType
+{
+    Vomiting,
+    Diarrhea,
+    Fever,
+    Mildness,
+    Coughing,
+    Headache,
+    AbdominalPain,
+    WeightLoss,
+    Fatigue
+}

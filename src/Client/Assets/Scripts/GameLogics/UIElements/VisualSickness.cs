@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class VisualSickness : MonoBehaviour
+{
+    public SicknessType type;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class VisualSymptom : MonoBehaviour
+{
+    public SymptomType type;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class VisualTreatment : MonoBehaviour
+{
+    public TreatmentType type;
+}
