@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 namespace UnityEngine
 {
     /// <summary>
-    /// The frame step that the host calls, in Unity's order: Awake, Start, FixedUpdate, Update, invoked calls,
+    /// The frame step that the host calls, in Unity's order: Awake for objects activated since, Start, FixedUpdate, Update, invoked calls,
     /// then the objects passed to Destroy, then a scene asked for with SceneManager.LoadScene.
     /// </summary>
     public static class PlayerLoop
@@ -27,11 +27,7 @@ namespace UnityEngine
         {
             Time.deltaTime = frameLength * Time.timeScale;
             time += Time.deltaTime;
-            foreach (Component component in SceneComponents().Where(c => !c.awoken && c.gameObject.activeInHierarchy))
-            {
-                component.awoken = true;
-                Send(component, "Awake");
-            }
+            Awaken();
             foreach (Component component in Running().Where(c => c.awoken && !c.started))
             {
                 component.started = true;
@@ -55,6 +51,16 @@ namespace UnityEngine
             destroyed.ForEach(Remove);
             destroyed.Clear();
             SceneManager.LoadPending();
+        }
+
+        /// <summary>Calls Awake once on each component of an active object, whose fields the scene has set.</summary>
+        internal static void Awaken()
+        {
+            foreach (Component component in SceneComponents().Where(c => !c.awoken && c.gameObject.activeInHierarchy))
+            {
+                component.awoken = true;
+                Send(component, "Awake");
+            }
         }
 
         /// <summary>Calls the component's method of that name, private ones included, if it has one.</summary>
@@ -122,7 +128,7 @@ namespace UnityEngine.SceneManagement
         /// <summary>Loads the scene at the end of the frame.</summary>
         public static void LoadScene(string sceneName) => pendingScene = sceneName;
 
-        /// <summary>Destroys every object of the current scene, then builds the scene asked for.</summary>
+        /// <summary>Destroys every object of the current scene, then builds the scene asked for and awakes it.</summary>
         internal static void LoadPending()
         {
             if (pendingScene == null)
@@ -133,6 +139,7 @@ namespace UnityEngine.SceneManagement
             activeSceneName = pendingScene;
             pendingScene = null;
             builders[activeSceneName]();
+            PlayerLoop.Awaken();
         }
     }
 }

@@ -107,6 +107,7 @@ public class GameManager : MonoBehaviour
         StatusPanel.gameObject.SetActive(false);
         InitMaleNamesList();
         InitTreatmentsData();
+        VerifyDataRecords();
         endGameImage.gameObject.SetActive(false);
 
         // Invoke end game event.
