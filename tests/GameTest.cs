@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // The scripts keep static state: one test at a time.
@@ -15,7 +17,7 @@ public abstract class GameTest
 
     protected GameTest()
     {
-        System.Console.SetOut(log);
+        Console.SetOut(log);
         Time.timeScale = 1f;
         Application.quitCalled = false;
         Screen.SetResolution(1920, 1080);
@@ -33,6 +35,17 @@ public abstract class GameTest
 
     /// <summary>Skips the intro, plays, and waits for the beds' fade-in.</summary>
     protected static void StartDay() => Run("key Escape", "button Play", "wait 1.1");
+
+    /// <summary>Changes the Game scene once built, before its Awake, as another scene file would hold it.</summary>
+    protected static void ChangeGameScene(Action change)
+    {
+        Action build = SceneManager.builders["Game"];
+        SceneManager.builders["Game"] = () =>
+        {
+            build();
+            change();
+        };
+    }
 
     protected static GameObject Find(string name) => Host.Find(name);
 
