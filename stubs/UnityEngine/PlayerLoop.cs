@@ -8,8 +8,8 @@ using UnityEngine.SceneManagement;
 namespace UnityEngine
 {
     /// <summary>
-    /// The frame step that the host calls, in Unity's order: Awake for objects activated since, Start, FixedUpdate, Update, invoked calls,
-    /// then the objects passed to Destroy, then a scene asked for with SceneManager.LoadScene.
+    /// The frame step that the host calls, in Unity's order: Awake for objects activated since, Start, FixedUpdate,
+    /// Update, invoked calls, then the objects passed to Destroy, then a scene asked for with SceneManager.LoadScene.
     /// </summary>
     public static class PlayerLoop
     {
