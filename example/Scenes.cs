@@ -154,7 +154,8 @@ public static class Scenes
         return status;
     }
 
-    private static string ReadData(string file) => File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Assets", "Data", file));
+    /// <summary>A file of the game's data, shipped from src/Assets/Data.</summary>
+    public static string ReadData(string file) => File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Assets", "Data", file));
 
     private static AudioClip Clip(string name) => new AudioClip { name = name, length = 1f };
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -51,7 +50,7 @@ public class PanelTests : GameTest
         StartDay();
         Run("click Bed3");
         Patient patient = PatientIn("Bed3");
-        string[] table = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Assets", "Data", "Treatments.csv"));
+        string[] table = Scenes.ReadData("Treatments.csv").Split('\n');
         foreach ((TreatmentType type, bool isPositive) in new[] { (TreatmentType.HotSoup, true), (TreatmentType.Sewing, false) })
         {
             patient.Health = 40f;
