@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -51,6 +52,17 @@ public class MenuTests : GameTest
         Assert.False(Find("EndGameImage").activeSelf);
         Assert.Equal(0, GameManager.deadPatients);
         Assert.Equal(0, GameManager.totalPatients);
+
+        // A second manager, as a scene holding two would awake it, is destroyed and leaves the first one in place.
+        GameManager manager = GameManager.Instance;
+        GameManager duplicate = new GameObject("GameManager").AddComponent<GameManager>();
+        foreach (FieldInfo field in typeof(GameManager).GetFields(
+            BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
+        {
+            field.SetValue(duplicate, field.GetValue(manager));
+        }
+        Run("wait 0.02");
+        Assert.Same(manager, GameManager.Instance);
     }
 
     [Fact]

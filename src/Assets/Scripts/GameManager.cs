@@ -132,7 +132,8 @@ public class GameManager : MonoBehaviour
     /// Release object for singleton.
     /// </summary>
     private void OnDestroy() {
-        Instance = null;
+        if (Instance == this)
+            Instance = null;
         CancelInvoke();
     }
 

@@ -8,6 +8,7 @@ public class TreatmentTarget {
 	public List<float> possibleOutcomes;
 }
 
+[Serializable]
 public class Treatment {
     public TreatmentType type;
     public string treatmentName;
