@@ -73,12 +73,17 @@ public class MenuTests : GameTest
             GameManager manager = Find<GameManager>("GameManager");
             Scenes.Set(manager, new { treatmentsData = new TextAsset("Treatment,Cholera\nHot soup,5\n") });
             manager.sicknesses.data.RemoveAt(0);
+            manager.sicknesses.data.RemoveAll(sickness => sickness.type == SicknessType.Infection_RH);
+            manager.symptoms.data.RemoveAll(symptom => symptom.type == SymptomType.Fatigue);
         });
         Run("key Escape", "button Play");
 
         Assert.Contains("Error: Invalid data in file with treatments.", log.ToString());
         Assert.Contains("Error: Not all sickness types utilized! 0", log.ToString());
+        Assert.Contains("Error: Not all sickness types utilized! 20", log.ToString());
         Assert.Contains("Error: Not all treatment types utilized! 1", log.ToString());
+        Assert.Contains("Error: Not all treatment types utilized! 9", log.ToString());
+        Assert.Contains("Error: Not all symptoms types utilized!8", log.ToString());
         Assert.DoesNotContain("PASSED", log.ToString());
     }
 

@@ -213,7 +213,7 @@ public class GameManager : MonoBehaviour
         int maxSymptomType = (int) System.Enum.GetValues(typeof(SymptomType)).Cast<int>().Max();
         bool isOk = true;
         
-        for (int type = 0; type < maxSickness; type++) {
+        for (int type = 0; type <= maxSickness; type++) {
             if (!sicknesses.data.Any(x => (int) x.type == type)) {
                 Debug.LogError("Not all sickness types utilized! " + type);
                 isOk = false;
@@ -224,13 +224,13 @@ public class GameManager : MonoBehaviour
                 isOk = false;
             }
         }
-        for (int type = 0; type < maxTreatmentType; type++) {
+        for (int type = 0; type <= maxTreatmentType; type++) {
             if (!treatments.Any(x => (int) x.type == type)) {
                 Debug.LogError("Not all treatment types utilized! " + type);
                 isOk = false;
             } 
         }
-        for (int type = 0; type < maxSymptomType; type++) {
+        for (int type = 0; type <= maxSymptomType; type++) {
             if (!symptoms.data.Any(x => (int) x.type == type)) {
                 Debug.LogError("Not all symptoms types utilized!" + type);
                 isOk = false;
