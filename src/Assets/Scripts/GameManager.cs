@@ -179,7 +179,7 @@ public class GameManager : MonoBehaviour
                 }
                 string[] attributes = curLine.Split(',');
                 if (attributes.Length !=
-                    ((int) System.Enum.GetValues(typeof(SicknessType)).Cast<int>().Max() + 2)) {
+                    (System.Enum.GetValues(typeof(SicknessType)).Cast<int>().Max() + 2)) {
                     Debug.LogError("Invalid data in file with treatments.");
                 }
                 Treatment treatment = new Treatment();
@@ -208,9 +208,9 @@ public class GameManager : MonoBehaviour
     /// check if all available ones are used, and also checks if data are not empty.
     /// </summary>
     private void VerifyDataRecords() {
-        int maxSickness = (int) System.Enum.GetValues(typeof(SicknessType)).Cast<int>().Max();
-        int maxTreatmentType = (int) System.Enum.GetValues(typeof(TreatmentType)).Cast<int>().Max();
-        int maxSymptomType = (int) System.Enum.GetValues(typeof(SymptomType)).Cast<int>().Max();
+        int maxSickness = System.Enum.GetValues(typeof(SicknessType)).Cast<int>().Max();
+        int maxTreatmentType = System.Enum.GetValues(typeof(TreatmentType)).Cast<int>().Max();
+        int maxSymptomType = System.Enum.GetValues(typeof(SymptomType)).Cast<int>().Max();
         bool isOk = true;
         
         for (int type = 0; type <= maxSickness; type++) {
