@@ -58,7 +58,7 @@ public class HospitalBed : MonoBehaviour
     private void OnDestroy()
     {
         // This is a way how to listen, when patient dies.
-        if (Patient != null && Patient.Health <= 0)
+        if (Patient != null && Patient.Health <= Patient.deathLife)
         {
             GameManager.deadPatients++;
         }

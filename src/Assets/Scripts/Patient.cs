@@ -19,7 +19,7 @@ public class Patient
     private bool deathAudioFired = false;
 
     // Current health
-    private float _health = 100f;
+    private float _health = healthyLife;
     
     /// <summary>
     /// Constructor.
@@ -50,14 +50,14 @@ public class Patient
         get => _health;
         set {
             _health = value;
-            if (_health <= 0 && !deathAudioFired)
+            if (_health <= deathLife && !deathAudioFired)
             {
                 GameManager.Instance.EffectsAudioManager.PlayOneShot(AudioType.Death);
                 deathAudioFired = true;
             }
             // Remove event, when patient is not active.
             if (IsActiveInPanel == false) {
-                if (_health <= 0 && !deathEventFired)
+                if (_health <= deathLife && !deathEventFired)
                 {
                     BedPlacement.RemovePatient();
                     deathEventFired = true;

@@ -247,9 +247,9 @@ public class StatusPanel : PanelWindow
 
         UpdateStatusPanelInfo();
 
-        if (ActivePatient.Health <=0 || ActivePatient.Health >= 100)
+        if (ActivePatient.Health <= Patient.deathLife || ActivePatient.Health >= Patient.healthyLife)
         {
-            statusTextBox.text = ActivePatient.Health <= 0 ? playerDiedMessage : playerSurvivedMessage;
+            statusTextBox.text = ActivePatient.Health <= Patient.deathLife ? playerDiedMessage : playerSurvivedMessage;
 
             stampImage.gameObject.SetActive(true);
 
