@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// J1 intro, J2 menus, J3 day start and J10 day end.
+/// Intro, menus, day start and day end.
 /// </summary>
 public class MenuTests : GameTest
 {

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// J6 examining and J7 treating a patient in the status panel, with the treatment's rules.
+/// Examining and treating a patient in the status panel, with the treatment's rules.
 /// </summary>
 public class PanelTests : GameTest
 {

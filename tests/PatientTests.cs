@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J4 arrivals and J5 the illness's course, with the beds' and the patient's rules.
+/// Arrivals and the illness's course, with the beds' and the patient's rules.
 /// </summary>
 public class PatientTests : GameTest
 {

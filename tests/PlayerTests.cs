@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J8 movement, J9 pause, J11 sound effects and J12 camera.
+/// Movement, pause, sound effects and camera.
 /// </summary>
 public class PlayerTests : GameTest
 {
